@@ -1,0 +1,4 @@
+namespace ElvaTro
+{
+    public struct Optional<T>;
+}
