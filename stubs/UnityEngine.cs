@@ -18,7 +18,13 @@ namespace UnityEngine
         RGBA32,
         BGRA32
     }
-    public record Texture2D(int width, int height, TextureFormat format, bool mipChain)
+    public record Object
+    {
+        public static void Destroy(Object obj)
+        {
+        }
+    }
+    public record Texture2D(int width, int height, TextureFormat format, bool mipChain) : Object
     {
         public void LoadRawTextureData(byte[] data)
         {

@@ -25,6 +25,7 @@ namespace ElvaTro.UX
             IsAntialias = true
         };
         Rect _rect;
+        Texture2D _texture;
         public SkiaPainter()
         {
             RegisterCallback<GeometryChangedEvent>(OnGeometryChanged);
@@ -113,8 +114,9 @@ namespace ElvaTro.UX
                 }
                 doubleBuffer.Release(point);
             }
-            var texture = _info.ToTexture2D(_surface);
-            style.backgroundImage = texture;
+            Object.Destroy(_texture);
+            _texture = _info.ToTexture2D(_surface);
+            style.backgroundImage = _texture;
         }
         public string Base64 => _surface?.GetBase64();
         public byte[] Bytes => _surface?.GetBytes();
