@@ -25,7 +25,7 @@ public class SkiaPainterTests
     }
     static SKColor Pixel(SkiaPainter painter, int x, int y) => SKBitmap.Decode(painter.Bytes).GetPixel(x, y);
     [Fact]
-    public void StrokeShowsInElementColourOnTurnedRow()
+    public void StrokeShowsInElementColourOnFlippedRow()
     {
         var painter = Move(Painter(), 20, 180, 30);
         Assert.Equal(SKColors.Blue, Pixel(painter, 100, 70));
